@@ -1,0 +1,64 @@
+using RTS.Logic;
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+
+/// <summary>
+/// Computer opponent that sends all units from a random tower it owns at a random target every 5 to
+/// 10 seconds.
+/// </summary>
+public class IA : MonoBehaviour
+{
+    [SerializeField] private GameManager gameManager;
+    [SerializeField] private StartOptions start;
+
+    [SerializeField]
+    List<Tower> towers = new List<Tower>();
+    private List<Tower> Tower {get 
+        {
+            return towers.Where(t => t.Settlement.Owner == gameManager.AI).Select(t => t).ToList();
+        } 
+    }
+
+    private List<Tower> NotMyTowers
+    {
+        get
+        {
+            return towers.Where(t => t.Settlement.Owner != gameManager.AI).Select(t => t).ToList();
+        }
+    }
+    // Start is called before the first frame update
+    void Start()
+    {
+        // Removing before adding keeps the handler from being attached twice.
+        start.OnStarted -= Start_OnStarted;
+        start.OnStarted += Start_OnStarted;
+        Start_OnStarted();
+
+    }
+
+    private void Start_OnStarted()
+    {
+        // Coroutines started by name can be stopped by name, so a restart does not leave two loops
+        // running.
+        StopCoroutine("MakeMovement");
+        StartCoroutine("MakeMovement");
+    }
+
+    public IEnumerator MakeMovement()
+    {
+        // Keeps looping while the first AI-owned tower plays; FirstOrDefault returns null once the
+        // AI owns no towers.
+        while (Tower.FirstOrDefault().IsPlaying)
+        {
+            yield return new WaitForSeconds(UnityEngine.Random.Range(5f, 10f));
+            // Targets can be neutral or player towers.
+            var enemyTower = NotMyTowers.Shuffle().FirstOrDefault();
+            var myTower = Tower.Shuffle().FirstOrDefault();
+            myTower.Settlement.TargetTower = enemyTower.Settlement.Position;
+            myTower.Settlement.ReleaseAllMinions();
+        }
+    }
+}
