@@ -1,0 +1,9 @@
+namespace Global.DataModel
+{
+    /// <summary>
+    /// Something the player can select.
+    /// </summary>
+    public interface ISelectable
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace RTS.DataModel
+{
+    /// <summary>
+    /// A bonus that a settlement can hold.
+    /// </summary>
+    public interface IBuff
+    {
+    }
+}
