@@ -49,7 +49,7 @@ namespace RTS.Logic
                 .Where(t => t != MyTower)
                 .Select(t => t)
                 .FirstOrDefault();
-            AI.ConqueredSettlements.Add(OtherTower.Settlement);
+            // The tower adds itself to the AI's list when conquered, now that both players exist.
             OtherTower.Settlement.Conquer(AI);
             OtherTower.Settlement.CurrentCapacity = 10;
 
