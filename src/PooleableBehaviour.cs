@@ -40,17 +40,17 @@ public class PooleableBehaviour : MonoBehaviour
     {
         // Reuses the first inactive object; null when every pooled object is in use.
         GameObject go = objects.Where(obj => !obj.activeSelf).Select(obj => obj).FirstOrDefault();
-        // Objects created here are not added to the list, so they are never reused later. When the
-        // pool is exhausted and not dynamic, the else branch runs with null.
+        // Objects created here join the list, so they are reused later.
         if (go == null && isDynamic)
         {
             if (isDynamic)
             {
                 go = InstantiateObject();
+                objects.Add(go);
                 go.SetActive(true);
             }
         }
-        else
+        else if (go != null)
         {
             go.SetActive(true);
         }

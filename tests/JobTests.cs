@@ -183,6 +183,30 @@ public class JobTests
     }
 
     [Fact]
+    public void PoolReusesItsUnitsAndAFixedOneRunsOut()
+    {
+        Scenes.IA.StopCoroutine("MakeMovement");
+        List<GameObject> prewarmed = Units(Scenes.Humans);
+        Assert.Equal(10, prewarmed.Count);
+        Assert.All(prewarmed, unit => Assert.False(unit.activeSelf));
+        List<GameObject> handed = Enumerable.Range(0, 11).Select(i => Scenes.Humans.Get()).ToList();
+        Assert.Equal(prewarmed, handed.Take(10));
+        Assert.DoesNotContain(handed[10], prewarmed);
+        handed[10].SetActive(false);
+        Assert.Same(handed[10], Scenes.Humans.Get());
+
+        typeof(PooleableBehaviour).GetField("isDynamic", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
+            .SetValue(Scenes.Orcs, false);
+        Assert.All(Enumerable.Range(0, 10), i => Assert.NotNull(Scenes.Orcs.Get()));
+        Assert.Null(Scenes.Orcs.Get());
+
+        Engine.Play(9.9f);
+        Assert.True(handed[0].activeSelf);
+        Engine.Play(0.2f);
+        Assert.False(handed[0].activeSelf);
+    }
+
+    [Fact]
     public void EndScenesLoadTheMenuAfterTenSeconds()
     {
         Program.Run("load 2");
