@@ -39,7 +39,7 @@ public static class Scenes
         {
             BuildSmallScripts();
         }
-        else
+        else if (buildIndex == 2 || buildIndex == 3)
         {
             Make("menu loader").AddComponent<LoadMenu>();
         }
