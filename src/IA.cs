@@ -49,14 +49,19 @@ public class IA : MonoBehaviour
 
     public IEnumerator MakeMovement()
     {
-        // Keeps looping while the first AI-owned tower plays; FirstOrDefault returns null once the
-        // AI owns no towers.
-        while (Tower.FirstOrDefault().IsPlaying)
+        // Keeps looping while the first AI-owned tower plays; the loop ends once the AI owns no
+        // towers.
+        while (Tower.FirstOrDefault()?.IsPlaying == true)
         {
             yield return new WaitForSeconds(UnityEngine.Random.Range(5f, 10f));
             // Targets can be neutral or player towers.
             var enemyTower = NotMyTowers.Shuffle().FirstOrDefault();
             var myTower = Tower.Shuffle().FirstOrDefault();
+            // No move when the AI owns every tower, or lost its last one during the wait.
+            if (enemyTower == null || myTower == null)
+            {
+                continue;
+            }
             myTower.Settlement.TargetTower = enemyTower.Settlement.Position;
             myTower.Settlement.ReleaseAllMinions();
         }

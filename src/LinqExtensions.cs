@@ -9,7 +9,7 @@ public static class LinqExtensions
     /// </summary>
     public static List<T> Shuffle<T>(this List<T> list)
     {
-        RNGCryptoServiceProvider provider = new RNGCryptoServiceProvider();
+        using RNGCryptoServiceProvider provider = new RNGCryptoServiceProvider();
         int n = list.Count;
         while (n > 1)
         {

@@ -97,6 +97,8 @@ namespace RTS.DataModel
             {
                 minionsCount = CurrentCapacity - 1;            
             }
+            // A settlement left with no units releases none, rather than a negative count.
+            minionsCount = Math.Max(minionsCount, 0);
             // Listeners fire before the count drops, so they still read the old CurrentCapacity.
             OnMinionsReleased(minionsCount);
             CurrentCapacity -= minionsCount;
