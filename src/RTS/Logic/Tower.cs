@@ -152,8 +152,8 @@ namespace RTS.Logic
             if(other.tag == "Minion")
             {
                 Creature creature = other.GetComponent<Creature>();
-                // An owner value of 0 is taken as the AI; any other value as the player.
-                var player = ((int)creature.Owner) == 0 ? gameManager.AI : gameManager.Player;
+                // AI units count for the AI; any other owner for the player.
+                var player = creature.Owner == Creature.CreatureOwner.AI ? gameManager.AI : gameManager.Player;
                 // Units arriving at a tower their side already owns pass through and are not
                 // counted.
                 if (Settlement.Owner != player)
