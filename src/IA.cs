@@ -16,7 +16,7 @@ public class IA : MonoBehaviour
 
     [SerializeField]
     List<Tower> towers = new List<Tower>();
-    private List<Tower> Tower {get 
+    private List<Tower> MyTowers {get 
         {
             return towers.Where(t => t.Settlement.Owner == gameManager.AI).Select(t => t).ToList();
         } 
@@ -51,12 +51,12 @@ public class IA : MonoBehaviour
     {
         // Keeps looping while the first AI-owned tower plays; the loop ends once the AI owns no
         // towers.
-        while (Tower.FirstOrDefault()?.IsPlaying == true)
+        while (MyTowers.FirstOrDefault()?.IsPlaying == true)
         {
             yield return new WaitForSeconds(UnityEngine.Random.Range(5f, 10f));
             // Targets can be neutral or player towers.
             var enemyTower = NotMyTowers.Shuffle().FirstOrDefault();
-            var myTower = Tower.Shuffle().FirstOrDefault();
+            var myTower = MyTowers.Shuffle().FirstOrDefault();
             // No move when the AI owns every tower, or lost its last one during the wait.
             if (enemyTower == null || myTower == null)
             {
