@@ -18,7 +18,7 @@ public class IA : MonoBehaviour
     List<Tower> towers = new List<Tower>();
     private List<Tower> MyTowers {get 
         {
-            return towers.Where(t => t.Settlement.Owner == gameManager.AI).Select(t => t).ToList();
+            return towers.Where(t => t.Settlement.Owner == gameManager.AI).ToList();
         } 
     }
 
@@ -26,7 +26,7 @@ public class IA : MonoBehaviour
     {
         get
         {
-            return towers.Where(t => t.Settlement.Owner != gameManager.AI).Select(t => t).ToList();
+            return towers.Where(t => t.Settlement.Owner != gameManager.AI).ToList();
         }
     }
     // Start is called before the first frame update

@@ -39,7 +39,7 @@ public class PooleableBehaviour : MonoBehaviour
     public GameObject Get()
     {
         // Reuses the first inactive object; null when every pooled object is in use.
-        GameObject go = objects.Where(obj => !obj.activeSelf).Select(obj => obj).FirstOrDefault();
+        GameObject go = objects.Where(obj => !obj.activeSelf).FirstOrDefault();
         // Objects created here join the list, so they are reused later.
         if (go == null && isDynamic)
         {

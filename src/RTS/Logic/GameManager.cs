@@ -47,7 +47,6 @@ namespace RTS.Logic
             Tower OtherTower =
                 settlements.Shuffle()
                 .Where(t => t != MyTower)
-                .Select(t => t)
                 .FirstOrDefault();
             // The tower adds itself to the AI's list when conquered, now that both players exist.
             OtherTower.Settlement.Conquer(AI);

@@ -39,7 +39,6 @@ namespace RTS.Logic
             {
                 return gameManager.Player.ConqueredSettlements
                     .Where(tower => tower.Selected)
-                    .Select(tower => tower)
                     .ToList();
             }
         }
