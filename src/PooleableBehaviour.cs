@@ -43,12 +43,9 @@ public class PooleableBehaviour : MonoBehaviour
         // Objects created here join the list, so they are reused later.
         if (go == null && isDynamic)
         {
-            if (isDynamic)
-            {
-                go = InstantiateObject();
-                objects.Add(go);
-                go.SetActive(true);
-            }
+            go = InstantiateObject();
+            objects.Add(go);
+            go.SetActive(true);
         }
         else if (go != null)
         {
